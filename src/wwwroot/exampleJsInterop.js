@@ -1,0 +1,3 @@
+export function showPrompt(message) {
+    return prompt(message);
+}
