@@ -195,7 +195,7 @@ public partial class Planning
             int jour = M1 + 28 - 31 * (mois / 4);
             // The formula yields the Sunday; the day after is what gets compared, and the offsets
             // of 38 and 49 are counted from that day.
-            DateTime paques = new DateTime(dtDate.Year, mois, jour + 1);
+            DateTime paques = new DateTime(dtDate.Year, mois, jour).AddDays(1);
             //Paques
             DateTime ascencion = paques.AddDays(38);
             DateTime pentecote = paques.AddDays(49);
