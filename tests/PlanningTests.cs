@@ -51,6 +51,10 @@ public class PlanningTests : BunitContext
         var mark = cut.Find(".planning-body-element");
         Assert.Equal("Bulle A", mark.GetAttribute("title"));
         Assert.Equal("background-color:red", mark.GetAttribute("style"));
+
+        cut.Render(p => p.Add(x => x.Bulles, new List<string> { "Bulle A" }));
+        Assert.Equal(new[] { "Bulle A", null }, cut.FindAll("tr.planning-body-row")
+            .Select(row => row.QuerySelector(".planning-body-element")!.GetAttribute("title")));
     }
 
     [Fact]

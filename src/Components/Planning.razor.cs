@@ -96,9 +96,8 @@ public partial class Planning
             var _dateDebut = (DateTime)_dateDebutValue;
             var _dateFinValue = type.GetProperty(DateFinPropriete).GetValue(d);
             var _dateFin = (DateTime)_dateFinValue;
-            // ElementAt(i) throws once Bulles has fewer entries than Datas; i stops growing at
-            // Bulles.Count.
-            var _bulles = Bulles.ElementAt(i);
+            // Rows past the end of Bulles get no bubble; i stops growing at Bulles.Count.
+            var _bulles = Bulles.ElementAtOrDefault(i);
             if (i < Bulles.Count()) { i++; }
             var newRow = new RowPlanning()
             {
