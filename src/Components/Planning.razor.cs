@@ -63,11 +63,10 @@ public partial class Planning
                 throw new Exception();
         }
 
-        var debut = DateDebut;
         var fin = DateFin;
         // Loops until current passes DateFin, so the slot starting at DateFin is included: Jour
         // from the 1st to the 3rd gives three slots, the last ending on the 4th.
-        for (var current = debut; current <= DateFin; current = fin)
+        for (var current = DateDebut; current <= DateFin; current = fin)
         {
             fin = current.Add(unityDateTime);
             _baseCasePlanning.Add(new CasePlanning()
@@ -88,14 +87,10 @@ public partial class Planning
             var type = d.GetType();
             // Reflection lookups need every item to expose the named properties and a Color
             // property; a missing one throws on the null result.
-            var _nameValue = type.GetProperty(NamePropriete).GetValue(d);
-            var _name = _nameValue.ToString();
-            var _colorValue = type.GetProperty("Color").GetValue(d);
-            var _colors = _colorValue.ToString();
-            var _dateDebutValue = type.GetProperty(DateDebutPropriete).GetValue(d);
-            var _dateDebut = (DateTime)_dateDebutValue;
-            var _dateFinValue = type.GetProperty(DateFinPropriete).GetValue(d);
-            var _dateFin = (DateTime)_dateFinValue;
+            var _name = type.GetProperty(NamePropriete).GetValue(d).ToString();
+            var _colors = type.GetProperty("Color").GetValue(d).ToString();
+            var _dateDebut = (DateTime)type.GetProperty(DateDebutPropriete).GetValue(d);
+            var _dateFin = (DateTime)type.GetProperty(DateFinPropriete).GetValue(d);
             // Rows past the end of Bulles get no bubble; i stops growing at Bulles.Count.
             var _bulles = Bulles.ElementAtOrDefault(i);
             if (i < Bulles.Count()) { i++; }
