@@ -105,13 +105,13 @@ public partial class Planning
             };
             // Copies each slot with an empty element list, so rows never share slot lists.
             newRow.CasePlannings = _baseCasePlanning.Select(c => new CasePlanning(c)).ToList();
-            var dtRange1 = new DateTimeRange(_dateDebut, _dateFin);
+            var taskRange = new DateTimeRange(_dateDebut, _dateFin);
             foreach (var casePlanning in newRow.CasePlannings)
             {
-                var dtRange2 = new DateTimeRange(casePlanning.DateDebut, casePlanning.DateFin);
+                var caseRange = new DateTimeRange(casePlanning.DateDebut, casePlanning.DateFin);
                 // A slot is marked when its start falls in the task range, so a task ending
                 // mid-slot still fills that slot.
-                if (dtRange1.IsInRange(dtRange2.Start))
+                if (taskRange.IsInRange(caseRange.Start))
                 {
                     casePlanning.ElementPlannings.Add(new ElementPlanning(){Name=_name});
                 }
